@@ -165,7 +165,7 @@ public partial class openButton : MonoBehaviour {
                             initIndex++;
                         }
 
-                        allAxisCombo = position_q_cryst - new UnityEngine.Vector3((float)(1 * i), 1, 0);
+                        allAxisCombo = position_q_cryst - new UnityEngine.Vector3((float)(1 * i), (float)(1 * j), 0);
                         if ((allAxisCombo.x >= i - (i - 1) - .02) && (allAxisCombo.y >= j - (j - 1) - .02) && (allAxisCombo.z >= k - (k - 1) - .02))
                         {
                             drawAtom(position_q - (float)(i) * A - (float)(j) * B, q, q);
@@ -290,15 +290,15 @@ public partial class openButton : MonoBehaviour {
             {
                 for (int k = 0; k < elementSymbols.Length; k++)
                 {
-                    // If no symbol matches, atomNameIndex[q] keeps its earlier value and nothing
-                    // is added to pseudoAtomIndex for that atom. Names are trimmed on both sides,
-                    // so padding from the input does not block a match.
+                    // If no symbol matches, atomNameIndex[q] keeps its earlier value, and that
+                    // value is what pseudoAtomIndex records for the atom. Names are trimmed on both
+                    // sides, so padding from the input does not block a match.
                     if (atomName[q].Trim() == elementSymbols[k].Trim())
                     {
                         atomNameIndex[q] = k;
-                        pseudoAtomIndex.Add(k);                         
                     }
                 }
+                pseudoAtomIndex.Add(atomNameIndex[q]);
             }
 
 
@@ -694,7 +694,7 @@ public partial class openButton : MonoBehaviour {
 
        else if (System.Math.Abs(ithPosition.x) <= 0.2 && System.Math.Abs(ithPosition.y) > 0.2 && System.Math.Abs(ithPosition.z) <= 0.2)
         {
-            if (System.Math.Abs(allAxisCombo.x - x1) <= 0.2 && System.Math.Abs(allAxisCombo.y - x2) > 0.2 && System.Math.Abs(allAxisCombo.z - x3) > 0.2)
+            if (System.Math.Abs(allAxisCombo.x - x1) <= 0.2 && System.Math.Abs(allAxisCombo.y - x2) > 0.2 && System.Math.Abs(allAxisCombo.z - x3) <= 0.2)
             {
                 finalIndex = q;
             }
@@ -713,16 +713,16 @@ public partial class openButton : MonoBehaviour {
                 finalIndex = q;
             }
         }
-        else if (System.Math.Abs(ithPosition.x) > 0.2 && System.Math.Abs(ithPosition.y) <= 0.2 && System.Math.Abs(ithPosition.z) > 0.2)
+        else if (System.Math.Abs(ithPosition.x) > 0.2 && System.Math.Abs(ithPosition.y) <= 0.2 && System.Math.Abs(ithPosition.z) <= 0.2)
         {
-            if (System.Math.Abs(allAxisCombo.x - x1) > 0.2 && System.Math.Abs(allAxisCombo.y - x2) <= 0.2 && System.Math.Abs(allAxisCombo.z - x3) > 0.2)
+            if (System.Math.Abs(allAxisCombo.x - x1) > 0.2 && System.Math.Abs(allAxisCombo.y - x2) <= 0.2 && System.Math.Abs(allAxisCombo.z - x3) <= 0.2)
             {
                 finalIndex = q;
             }
         }
         else if (System.Math.Abs(ithPosition.x) > 0.2 && System.Math.Abs(ithPosition.y) > 0.2 && System.Math.Abs(ithPosition.z) <= 0.2)
         {
-            if (System.Math.Abs(allAxisCombo.x - x1) <= 0.2 && System.Math.Abs(allAxisCombo.y - x2) <= 0.2 && System.Math.Abs(allAxisCombo.z - x3) > 0.2)
+            if (System.Math.Abs(allAxisCombo.x - x1) > 0.2 && System.Math.Abs(allAxisCombo.y - x2) > 0.2 && System.Math.Abs(allAxisCombo.z - x3) <= 0.2)
             {
                 finalIndex = q;
             }

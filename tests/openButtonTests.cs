@@ -90,7 +90,7 @@ public class openButtonTests
         button.superCell2(1, 1, 1);
 
         Assert.Equal(new[] { 54, 16 }, button.atomNameIndex);
-        Assert.Equal(new[] { 54 }, button.pseudoAtomIndex);
+        Assert.Equal(new[] { 54, 16 }, button.pseudoAtomIndex);
     }
 
     [Fact]
@@ -100,6 +100,10 @@ public class openButtonTests
 
         Assert.Equal(3, button.returnIndex(new UnityEngine.Vector3(2, 2, 2), new UnityEngine.Vector3(0, 0, 0), 2, 2, 2, 3, 9));
         Assert.Equal(9, button.returnIndex(new UnityEngine.Vector3(1.5f, 1.5f, 1.5f), new UnityEngine.Vector3(0.5f, 0.5f, 0.5f), 2, 2, 2, 3, 9));
+        // The copy lies on the far face of each axis where the base atom sits at zero.
+        Assert.Equal(3, button.returnIndex(new UnityEngine.Vector3(2, 1.5f, 2), new UnityEngine.Vector3(0, 0.5f, 0), 2, 2, 2, 3, 9));
+        Assert.Equal(3, button.returnIndex(new UnityEngine.Vector3(1.5f, 2, 2), new UnityEngine.Vector3(0.5f, 0, 0), 2, 2, 2, 3, 9));
+        Assert.Equal(3, button.returnIndex(new UnityEngine.Vector3(1.5f, 1.5f, 2), new UnityEngine.Vector3(0.5f, 0.5f, 0), 2, 2, 2, 3, 9));
     }
 
     [Fact]
