@@ -394,7 +394,7 @@ public partial class openButton : MonoBehaviour {
                         // is not drawn.
                         if ((allAxisCombo.x <= x1 + 0.2) && (allAxisCombo.y <= x2 + 0.2) && (allAxisCombo.z <= x3 + 0.2))
                         {
-                            int ck = 0;
+                            int skipCopy = 0;
                             // The new copy is compared with every recorded atom, including the nat
                             // base atoms added above. It counts as already present when all three
                             // Cartesian coordinates lie within 0.1 of one entry. The scan is
@@ -409,7 +409,7 @@ public partial class openButton : MonoBehaviour {
                                     {
                                         if (System.Math.Abs((position_q + (float)(i) * A).z - pseudoAtomZPos[l]) <= 0.1)
                                         {
-                                            ck = 1;
+                                            skipCopy = 1;
                                         }
                                     }
                                 }
@@ -420,9 +420,9 @@ public partial class openButton : MonoBehaviour {
                             // dropped. Any one axis is enough to drop the copy.
                             if ((System.Math.Abs(allAxisCombo.x - x1) <= 0.2 / A.magnitude) || (System.Math.Abs(allAxisCombo.y - x2) <= 0.2 / B.magnitude) || (System.Math.Abs(allAxisCombo.z - x3) <= 0.2 / C.magnitude))
                             {
-                                ck = 1;
+                                skipCopy = 1;
                             }
-                            if (ck == 0)
+                            if (skipCopy == 0)
                             {
                                 // initIndex has counted every copy added so far, starting at nat,
                                 // so it is the next free id. returnIndex may give back q instead,
@@ -443,7 +443,7 @@ public partial class openButton : MonoBehaviour {
                         allAxisCombo = position_q_cryst + new UnityEngine.Vector3(0, (float)(1 * j), 0);
                         if ((allAxisCombo.x <= x1 + 0.2) && (allAxisCombo.y <= x2 + 0.2) && (allAxisCombo.z <= x3 + 0.2))
                         {
-                            int bj = 0;
+                            int skipCopy = 0;
                             for (int l = 0; l < pseudoAtomName.Count; l++)
                             {
                                 if (System.Math.Abs((position_q + (float)(j) * B).x - pseudoAtomXPos[l]) <= 0.1)
@@ -452,16 +452,16 @@ public partial class openButton : MonoBehaviour {
                                     {
                                         if (System.Math.Abs((position_q + (float)(j) * B).z - pseudoAtomZPos[l]) <= 0.1)
                                         {
-                                            bj = 1;
+                                            skipCopy = 1;
                                         }
                                     }
                                 }
                             }
                             if ((System.Math.Abs(allAxisCombo.x - x1) <= 0.2 / A.magnitude) || (System.Math.Abs(allAxisCombo.y - x2) <= 0.2 / B.magnitude) || (System.Math.Abs(allAxisCombo.z - x3) <= 0.2 / C.magnitude))
                             {
-                                bj = 1;
+                                skipCopy = 1;
                             }
-                            if (bj == 0)
+                            if (skipCopy == 0)
                             {
                                 int finalIndex = returnIndex(allAxisCombo, position_q_cryst, x1, x2, x3, q, initIndex);
                                 drawAtom(position_q + (float)(j) * B, finalIndex, q);
@@ -479,7 +479,7 @@ public partial class openButton : MonoBehaviour {
                         allAxisCombo = position_q_cryst + new UnityEngine.Vector3(0, 0, (float)(1 * k));
                         if ((allAxisCombo.x <= x1 + 0.2) && (allAxisCombo.y <= x2 + 0.2) && (allAxisCombo.z <= x3 + 0.2))
                         {
-                            int bk = 0;
+                            int skipCopy = 0;
                             for (int l = 0; l < pseudoAtomName.Count; l++)
                             {
                                 if (System.Math.Abs((position_q + (float)(k) * C).x - pseudoAtomXPos[l]) <= 0.1)
@@ -488,16 +488,16 @@ public partial class openButton : MonoBehaviour {
                                     {
                                         if (System.Math.Abs((position_q + (float)(k) * C).z - pseudoAtomZPos[l]) <= 0.1)
                                         {
-                                            bk = 1;
+                                            skipCopy = 1;
                                         }
                                     }
                                 }
                             }
                             if ((System.Math.Abs(allAxisCombo.x - x1) <= 0.2 / A.magnitude) || (System.Math.Abs(allAxisCombo.y - x2) <= 0.2 / B.magnitude) || (System.Math.Abs(allAxisCombo.z - x3) <= 0.2 / C.magnitude))
                             {
-                                bk = 1;
+                                skipCopy = 1;
                             }
-                            if (bk == 0)
+                            if (skipCopy == 0)
                             {
                                 int finalIndex = returnIndex(allAxisCombo, position_q_cryst, x1, x2, x3, q, initIndex);
                                 drawAtom(position_q + (float)(k) * C, finalIndex, q);
@@ -515,7 +515,7 @@ public partial class openButton : MonoBehaviour {
                         allAxisCombo = position_q_cryst + new UnityEngine.Vector3((float)(1 * i), (float)(1 * j), 0);
                         if ((allAxisCombo.x <= x1 + 0.2) && (allAxisCombo.y <= x2 + 0.2) && (allAxisCombo.z <= x3 + 0.2))
                         {
-                            int bl = 0;
+                            int skipCopy = 0;
                             for (int l = 0; l < pseudoAtomName.Count; l++)
                             {
                                 if (System.Math.Abs((position_q + (float)(i) * A + (float)(j) * B).x - pseudoAtomXPos[l]) <= 0.1)
@@ -524,16 +524,16 @@ public partial class openButton : MonoBehaviour {
                                     {
                                         if (System.Math.Abs((position_q + (float)(i) * A + (float)(j) * B).z - pseudoAtomZPos[l]) <= 0.1)
                                         {
-                                            bl = 1;
+                                            skipCopy = 1;
                                         }
                                     }
                                 }
                             }
                             if ((System.Math.Abs(allAxisCombo.x - x1) <= 0.2 / A.magnitude) || (System.Math.Abs(allAxisCombo.y - x2) <= 0.2 / B.magnitude) || (System.Math.Abs(allAxisCombo.z - x3) <= 0.2 / C.magnitude))
                             {
-                                bl = 1;
+                                skipCopy = 1;
                             }
-                            if (bl == 0)
+                            if (skipCopy == 0)
                             {
                                 int finalIndex = returnIndex(allAxisCombo, position_q_cryst, x1, x2, x3, q, initIndex);
                                 drawAtom(position_q + (float)(i) * A + (float)(j) * B, finalIndex, q);
@@ -551,7 +551,7 @@ public partial class openButton : MonoBehaviour {
                         allAxisCombo = position_q_cryst + new UnityEngine.Vector3(0, (float)(1 * j), (float)(1 * k));
                         if ((allAxisCombo.x <= x1 + 0.2) && (allAxisCombo.y <= x2 + 0.2) && (allAxisCombo.z <= x3 + 0.2))
                         {
-                            int bm = 0;
+                            int skipCopy = 0;
                             for (int l = 0; l < pseudoAtomName.Count; l++)
                             {
                                 if (System.Math.Abs((position_q + (float)(j) * B + (float)(k) * C).x - pseudoAtomXPos[l]) <= 0.1)
@@ -560,16 +560,16 @@ public partial class openButton : MonoBehaviour {
                                     {
                                         if (System.Math.Abs((position_q + (float)(j) * B + (float)(k) * C).z - pseudoAtomZPos[l]) <= 0.1)
                                         {
-                                            bm = 1;
+                                            skipCopy = 1;
                                         }
                                     }
                                 }
                             }
                             if ((System.Math.Abs(allAxisCombo.x - x1) <= 0.2 / A.magnitude) || (System.Math.Abs(allAxisCombo.y - x2) <= 0.2 / B.magnitude) || (System.Math.Abs(allAxisCombo.z - x3) <= 0.2 / C.magnitude))
                             {
-                                bm = 1;
+                                skipCopy = 1;
                             }
-                            if (bm == 0)
+                            if (skipCopy == 0)
                             {
                                 int finalIndex = returnIndex(allAxisCombo, position_q_cryst, x1, x2, x3, q, initIndex);
                                 drawAtom(position_q + (float)(j) * B + (float)(k) * C, finalIndex, q);
@@ -587,7 +587,7 @@ public partial class openButton : MonoBehaviour {
                         allAxisCombo = position_q_cryst + new UnityEngine.Vector3((float)(1 * i), 0, (float)(1 * k));
                         if ((allAxisCombo.x <= x1 + 0.2) && (allAxisCombo.y <= x2 + 0.2) && (allAxisCombo.z <= x3 + 0.2))
                         {
-                            int bn = 0;
+                            int skipCopy = 0;
                             for (int l = 0; l < pseudoAtomName.Count; l++)
                             {
                                 if (System.Math.Abs((position_q + (float)(i) * A + (float)(k) * C).x - pseudoAtomXPos[l]) <= 0.1)
@@ -596,16 +596,16 @@ public partial class openButton : MonoBehaviour {
                                     {
                                         if (System.Math.Abs((position_q + (float)(i) * A + (float)(k) * C).z - pseudoAtomZPos[l]) <= 0.1)
                                         {
-                                            bn = 1;
+                                            skipCopy = 1;
                                         }
                                     }
                                 }
                             }
                             if ((System.Math.Abs(allAxisCombo.x - x1) <= 0.2 / A.magnitude) || (System.Math.Abs(allAxisCombo.y - x2) <= 0.2 / B.magnitude) || (System.Math.Abs(allAxisCombo.z - x3) <= 0.2 / C.magnitude))
                             {
-                                bn = 1;
+                                skipCopy = 1;
                             }
-                            if (bn == 0)
+                            if (skipCopy == 0)
                             {
                                 int finalIndex = returnIndex(allAxisCombo, position_q_cryst, x1, x2, x3, q, initIndex);
                                 drawAtom(position_q + (float)(i) * A + (float)(k) * C, finalIndex, q);
@@ -623,7 +623,7 @@ public partial class openButton : MonoBehaviour {
                         allAxisCombo = position_q_cryst + new UnityEngine.Vector3((float)(1 * i), (float)(1 * j), (float)(1 * k));
                         if ((allAxisCombo.x <= x1 + 0.2) && (allAxisCombo.y <= x2 + 0.2) && (allAxisCombo.z <= x3 + 0.2))
                         {
-                            int bo = 0;
+                            int skipCopy = 0;
                             for (int l = 0; l < pseudoAtomName.Count; l++)
                             {
                                 if (System.Math.Abs((position_q + (float)(i) * A + (float)(j) * B + (float)(k) * C).x - pseudoAtomXPos[l]) <= 0.1)
@@ -632,16 +632,16 @@ public partial class openButton : MonoBehaviour {
                                     {
                                         if (System.Math.Abs((position_q + (float)(i) * A + (float)(j) * B + (float)(k) * C).z - pseudoAtomZPos[l]) <= 0.1)
                                         {
-                                            bo = 1;
+                                            skipCopy = 1;
                                         }
                                     }
                                 }
                             }
                             if ((System.Math.Abs(allAxisCombo.x - x1) <= 0.2 / A.magnitude) || (System.Math.Abs(allAxisCombo.y - x2) <= 0.2 / B.magnitude) || (System.Math.Abs(allAxisCombo.z - x3) <= 0.2 / C.magnitude))
                             {
-                                bo = 1;
+                                skipCopy = 1;
                             }
-                            if (bo == 0)
+                            if (skipCopy == 0)
                             {
                                 int finalIndex = returnIndex(allAxisCombo, position_q_cryst, x1, x2, x3, q, initIndex);
                                 drawAtom(position_q + (float)(i) * A + (float)(j) * B + (float)(k) * C, finalIndex, q);
