@@ -342,20 +342,20 @@ public partial class openButton : MonoBehaviour {
 
                 var textLabel = new GameObject();
                 textLabel.name = i.ToString() + "textLabel";
-                var text1 = textLabel.AddComponent<TextMesh>();
-                text1.text = i.ToString();
-                text1.characterSize = 0.1f;
-                text1.fontSize = 50;
-                text1.color = Color.black;
+                var textMesh = textLabel.AddComponent<TextMesh>();
+                textMesh.text = i.ToString();
+                textMesh.characterSize = 0.1f;
+                textMesh.fontSize = 50;
+                textMesh.color = Color.black;
                 textLabel.transform.position = s.transform.position;
-                text1.transform.localPosition = s.transform.position;
+                textMesh.transform.localPosition = s.transform.position;
                 // The label is turned toward the camera and then rotated 180° about y, because a
                 // TextMesh faces away from the direction LookAt points it.
                 textLabel.transform.LookAt(m_cam.transform);
                 // A zero scale makes the label render at no size, so it is created but not
                 // visible.
                 textLabel.transform.localScale = new UnityEngine.Vector3(0F, 0F, 0F);
-                text1.transform.Rotate(0.0f, 180.0f, 0.0f);
+                textMesh.transform.Rotate(0.0f, 180.0f, 0.0f);
                 textLabel.transform.parent = emptyParentRotationPivot.transform;
 
 

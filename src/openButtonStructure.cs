@@ -70,15 +70,15 @@ public partial class openButton : MonoBehaviour {
 
         var textLabel = new GameObject();
         textLabel.name = id.ToString() + "textLabel";
-        var text1 = textLabel.AddComponent<TextMesh>();
-        text1.text = id.ToString();
-        text1.characterSize = 0.1f;
-        text1.fontSize = 50;
-        text1.color = Color.black;
+        var textMesh = textLabel.AddComponent<TextMesh>();
+        textMesh.text = id.ToString();
+        textMesh.characterSize = 0.1f;
+        textMesh.fontSize = 50;
+        textMesh.color = Color.black;
         textLabel.transform.position = position;
         textLabel.transform.LookAt(m_cam.transform);
         textLabel.transform.localScale = new UnityEngine.Vector3(0F, 0F, 0F);
-        text1.transform.Rotate(0.0f, 180.0f, 0.0f);
+        textMesh.transform.Rotate(0.0f, 180.0f, 0.0f);
         textLabel.transform.parent = emptyParentRotationPivot.transform;
     }
 
