@@ -39,7 +39,7 @@ public partial class openButton : MonoBehaviour {
                         UnityEngine.Vector3 position_q = new UnityEngine.Vector3((float)xPos[q], (float)yPos[q], (float)zPos[q]);
 
 
-                        UnityEngine.Vector3 allAxisCombo = position_q_cryst + new UnityEngine.Vector3((float)(1 * i), 0, 0);
+                        UnityEngine.Vector3 allAxisCombo = position_q_cryst + new UnityEngine.Vector3(i, 0, 0);
 
                         // Copies are kept when their fractional coordinates are at most the cell
                         // count plus 0.2 on every axis.
@@ -55,7 +55,7 @@ public partial class openButton : MonoBehaviour {
                             initIndex++;
                         }
 
-                        allAxisCombo = position_q_cryst + new UnityEngine.Vector3(0, (float)(1 * j), 0);
+                        allAxisCombo = position_q_cryst + new UnityEngine.Vector3(0, j, 0);
                         if ((allAxisCombo.x <= x1 + 0.2) && (allAxisCombo.y <= x2 + 0.2) && (allAxisCombo.z <= x3 + 0.2))
                         {
                             drawAtom(position_q + (float)(j) * B, q, q);
@@ -67,7 +67,7 @@ public partial class openButton : MonoBehaviour {
                             initIndex++;
                         }
 
-                        allAxisCombo = position_q_cryst + new UnityEngine.Vector3(0, 0, (float)(1 * k));
+                        allAxisCombo = position_q_cryst + new UnityEngine.Vector3(0, 0, k);
                         if ((allAxisCombo.x <= x1 + 0.2) && (allAxisCombo.y <= x2 + 0.2) && (allAxisCombo.z <= x3 + 0.2))
                         {
                             drawAtom(position_q + (float)(k) * C, q, q);
@@ -79,7 +79,7 @@ public partial class openButton : MonoBehaviour {
                             initIndex++;
                         }
 
-                        allAxisCombo = position_q_cryst + new UnityEngine.Vector3((float)(1 * i), (float)(1 * j), 0);
+                        allAxisCombo = position_q_cryst + new UnityEngine.Vector3(i, j, 0);
                         if ((allAxisCombo.x <= x1 + 0.2) && (allAxisCombo.y <= x2 + 0.2) && (allAxisCombo.z <= x3 + 0.2))
                         {
                             drawAtom(position_q + (float)(i) * A + (float)(j) * B, q, q);
@@ -91,7 +91,7 @@ public partial class openButton : MonoBehaviour {
                             initIndex++;
                         }
 
-                        allAxisCombo = position_q_cryst + new UnityEngine.Vector3(0, (float)(1 * j), (float)(1 * k));
+                        allAxisCombo = position_q_cryst + new UnityEngine.Vector3(0, j, k);
                         if ((allAxisCombo.x <= x1 + 0.2) && (allAxisCombo.y <= x2 + 0.2) && (allAxisCombo.z <= x3 + 0.2))
                         {
                             drawAtom(position_q + (float)(j) * B + (float)(k) * C, q, q);
@@ -103,7 +103,7 @@ public partial class openButton : MonoBehaviour {
                             initIndex++;
                         }
 
-                        allAxisCombo = position_q_cryst + new UnityEngine.Vector3((float)(1 * i), 0, (float)(1 * k));
+                        allAxisCombo = position_q_cryst + new UnityEngine.Vector3(i, 0, k);
                         if ((allAxisCombo.x <= x1 + 0.2) && (allAxisCombo.y <= x2 + 0.2) && (allAxisCombo.z <= x3 + 0.2))
                         {
                             drawAtom(position_q + (float)(i) * A + (float)(k) * C, q, q);
@@ -115,7 +115,7 @@ public partial class openButton : MonoBehaviour {
                             initIndex++;
                         }
 
-                        allAxisCombo = position_q_cryst + new UnityEngine.Vector3((float)(1 * i), (float)(1 * j), (float)(1 * k));
+                        allAxisCombo = position_q_cryst + new UnityEngine.Vector3(i, j, k);
                         if ((allAxisCombo.x <= x1 + 0.2) && (allAxisCombo.y <= x2 + 0.2) && (allAxisCombo.z <= x3 + 0.2))
                         {
                             drawAtom(position_q + (float)(i) * A + (float)(j) * B + (float)(k) * C, q, q);
@@ -127,7 +127,7 @@ public partial class openButton : MonoBehaviour {
                             initIndex++;
                         }
 
-                        allAxisCombo = position_q_cryst - new UnityEngine.Vector3((float)(1 * i), 0, 0);
+                        allAxisCombo = position_q_cryst - new UnityEngine.Vector3(i, 0, 0);
                         // The lower bound is i - (i - 1) - 0.02, which is 1 - 0.02 = 0.98 for
                         // every i. The same holds for j and k.
                         if ((allAxisCombo.x >= i - (i - 1) - .02) && (allAxisCombo.y >= j - (j - 1) - .02) && (allAxisCombo.z >= k - (k - 1) - .02))
@@ -141,7 +141,7 @@ public partial class openButton : MonoBehaviour {
                             initIndex++;
                         }
 
-                        allAxisCombo = position_q_cryst - new UnityEngine.Vector3(0, (float)(1 * j), 0);
+                        allAxisCombo = position_q_cryst - new UnityEngine.Vector3(0, j, 0);
                         if ((allAxisCombo.x >= i - (i - 1) - .02) && (allAxisCombo.y >= j - (j - 1) - .02) && (allAxisCombo.z >= k - (k - 1) - .02))
                         {
                             drawAtom(position_q - (float)(j) * B, q, q);
@@ -153,7 +153,7 @@ public partial class openButton : MonoBehaviour {
                             initIndex++;
                         }
 
-                        allAxisCombo = position_q_cryst - new UnityEngine.Vector3(0, 0, (float)(1 * k));
+                        allAxisCombo = position_q_cryst - new UnityEngine.Vector3(0, 0, k);
                         if ((allAxisCombo.x >= i - (i - 1) - .02) && (allAxisCombo.y >= j - (j - 1) - .02) && (allAxisCombo.z >= k - (k - 1) - .02))
                         {
                             drawAtom(position_q - (float)(k) * C, q, q);
@@ -165,7 +165,7 @@ public partial class openButton : MonoBehaviour {
                             initIndex++;
                         }
 
-                        allAxisCombo = position_q_cryst - new UnityEngine.Vector3((float)(1 * i), (float)(1 * j), 0);
+                        allAxisCombo = position_q_cryst - new UnityEngine.Vector3(i, j, 0);
                         if ((allAxisCombo.x >= i - (i - 1) - .02) && (allAxisCombo.y >= j - (j - 1) - .02) && (allAxisCombo.z >= k - (k - 1) - .02))
                         {
                             drawAtom(position_q - (float)(i) * A - (float)(j) * B, q, q);
@@ -177,7 +177,7 @@ public partial class openButton : MonoBehaviour {
                             initIndex++;
                         }
 
-                        allAxisCombo = position_q_cryst - new UnityEngine.Vector3(0, (float)(1 * j), (float)(1 * k));
+                        allAxisCombo = position_q_cryst - new UnityEngine.Vector3(0, j, k);
                         if ((allAxisCombo.x >= i - (i - 1) - .02) && (allAxisCombo.y >= j - (j - 1) - .02) && (allAxisCombo.z >= k - (k - 1) - .02))
                         {
                             drawAtom(position_q - (float)(j) * B - (float)(k) * C, q, q);
@@ -189,7 +189,7 @@ public partial class openButton : MonoBehaviour {
                             initIndex++;
                         }
 
-                        allAxisCombo = position_q_cryst - new UnityEngine.Vector3((float)(1 * i), 0, (float)(1 * k));
+                        allAxisCombo = position_q_cryst - new UnityEngine.Vector3(i, 0, k);
                         if ((allAxisCombo.x >= i - (i - 1) - .02) && (allAxisCombo.y >= j - (j - 1) - .02) && (allAxisCombo.z >= k - (k - 1) - .02))
                         {
                             drawAtom(position_q - (float)(i) * A - (float)(k) * C, q, q);
@@ -201,7 +201,7 @@ public partial class openButton : MonoBehaviour {
                             initIndex++;
                         }
 
-                        allAxisCombo = position_q_cryst - new UnityEngine.Vector3((float)(1 * i), (float)(1 * j), (float)(1 * k));
+                        allAxisCombo = position_q_cryst - new UnityEngine.Vector3(i, j, k);
                         if ((allAxisCombo.x >= i - (i - 1) - .02) && (allAxisCombo.y >= j - (j - 1) - .02) && (allAxisCombo.z >= k - (k - 1) - .02))
                         {
                             drawAtom(position_q - (float)(i) * A - (float)(j) * B - (float)(k) * C, q, q);
@@ -272,9 +272,9 @@ public partial class openButton : MonoBehaviour {
         // on them would be drawn a second time.
         for (int q = 0; q < nat; q++)
         {
-            pseudoAtomXPos.Add((double)xPosFinalAng[q]);
-            pseudoAtomYPos.Add((double)yPosFinalAng[q]);
-            pseudoAtomZPos.Add((double)zPosFinalAng[q]);
+            pseudoAtomXPos.Add(xPosFinalAng[q]);
+            pseudoAtomYPos.Add(yPosFinalAng[q]);
+            pseudoAtomZPos.Add(zPosFinalAng[q]);
             pseudoAtomName.Add(atomName[q]);
             pseudoAtomId.Add(q);
         }
@@ -314,7 +314,7 @@ public partial class openButton : MonoBehaviour {
                 Material aMaterial = new Material(Shader.Find("Standard"));
                 // The CPK colour table is indexed by element index, with columns 0..2 holding R, G
                 // and B. Each value is cast to a byte, and alpha is fixed at opaque.
-                Color32 currentColor = new Color32((byte)CPKcolorRGB[atomNameIndex[i], 0], (byte)CPKcolorRGB[atomNameIndex[i], 1], (byte)CPKcolorRGB[atomNameIndex[i], 2], (byte)255);
+                Color32 currentColor = new Color32((byte)CPKcolorRGB[atomNameIndex[i], 0], (byte)CPKcolorRGB[atomNameIndex[i], 1], (byte)CPKcolorRGB[atomNameIndex[i], 2], 255);
                 aMaterial.SetFloat("_Metallic", .41f);
                 aMaterial.SetFloat("_Glossiness", .56f);
                 aMaterial.color = currentColor;
@@ -387,7 +387,7 @@ public partial class openButton : MonoBehaviour {
 
                         // Fractional position of the copy. Since one unit along an axis is one
                         // cell, the bounds below compare it directly against the cell counts.
-                        UnityEngine.Vector3 allAxisCombo = position_q_cryst + new UnityEngine.Vector3((float)(1 * i), 0, 0);
+                        UnityEngine.Vector3 allAxisCombo = position_q_cryst + new UnityEngine.Vector3(i, 0, 0);
 
                         // 0.2 fractional units of slack keep atoms lying just past a boundary
                         // because of rounding. Anything further out lies beyond the supercell and
@@ -440,7 +440,7 @@ public partial class openButton : MonoBehaviour {
                             }
                         }
 
-                        allAxisCombo = position_q_cryst + new UnityEngine.Vector3(0, (float)(1 * j), 0);
+                        allAxisCombo = position_q_cryst + new UnityEngine.Vector3(0, j, 0);
                         if ((allAxisCombo.x <= x1 + 0.2) && (allAxisCombo.y <= x2 + 0.2) && (allAxisCombo.z <= x3 + 0.2))
                         {
                             int skipCopy = 0;
@@ -476,7 +476,7 @@ public partial class openButton : MonoBehaviour {
                             }
                         }
 
-                        allAxisCombo = position_q_cryst + new UnityEngine.Vector3(0, 0, (float)(1 * k));
+                        allAxisCombo = position_q_cryst + new UnityEngine.Vector3(0, 0, k);
                         if ((allAxisCombo.x <= x1 + 0.2) && (allAxisCombo.y <= x2 + 0.2) && (allAxisCombo.z <= x3 + 0.2))
                         {
                             int skipCopy = 0;
@@ -512,7 +512,7 @@ public partial class openButton : MonoBehaviour {
                             }
                         }
 
-                        allAxisCombo = position_q_cryst + new UnityEngine.Vector3((float)(1 * i), (float)(1 * j), 0);
+                        allAxisCombo = position_q_cryst + new UnityEngine.Vector3(i, j, 0);
                         if ((allAxisCombo.x <= x1 + 0.2) && (allAxisCombo.y <= x2 + 0.2) && (allAxisCombo.z <= x3 + 0.2))
                         {
                             int skipCopy = 0;
@@ -548,7 +548,7 @@ public partial class openButton : MonoBehaviour {
                             }
                         }
 
-                        allAxisCombo = position_q_cryst + new UnityEngine.Vector3(0, (float)(1 * j), (float)(1 * k));
+                        allAxisCombo = position_q_cryst + new UnityEngine.Vector3(0, j, k);
                         if ((allAxisCombo.x <= x1 + 0.2) && (allAxisCombo.y <= x2 + 0.2) && (allAxisCombo.z <= x3 + 0.2))
                         {
                             int skipCopy = 0;
@@ -584,7 +584,7 @@ public partial class openButton : MonoBehaviour {
                             }
                         }
 
-                        allAxisCombo = position_q_cryst + new UnityEngine.Vector3((float)(1 * i), 0, (float)(1 * k));
+                        allAxisCombo = position_q_cryst + new UnityEngine.Vector3(i, 0, k);
                         if ((allAxisCombo.x <= x1 + 0.2) && (allAxisCombo.y <= x2 + 0.2) && (allAxisCombo.z <= x3 + 0.2))
                         {
                             int skipCopy = 0;
@@ -620,7 +620,7 @@ public partial class openButton : MonoBehaviour {
                             }
                         }
 
-                        allAxisCombo = position_q_cryst + new UnityEngine.Vector3((float)(1 * i), (float)(1 * j), (float)(1 * k));
+                        allAxisCombo = position_q_cryst + new UnityEngine.Vector3(i, j, k);
                         if ((allAxisCombo.x <= x1 + 0.2) && (allAxisCombo.y <= x2 + 0.2) && (allAxisCombo.z <= x3 + 0.2))
                         {
                             int skipCopy = 0;

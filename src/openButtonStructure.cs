@@ -54,7 +54,7 @@ public partial class openButton : MonoBehaviour {
         s.name = id.ToString();
 
         Material aMaterial = new Material(Shader.Find("Standard"));
-        Color32 currentColor = new Color32((byte)CPKcolorRGB[atomNameIndex[q], 0], (byte)CPKcolorRGB[atomNameIndex[q], 1], (byte)CPKcolorRGB[atomNameIndex[q], 2], (byte)255);
+        Color32 currentColor = new Color32((byte)CPKcolorRGB[atomNameIndex[q], 0], (byte)CPKcolorRGB[atomNameIndex[q], 1], (byte)CPKcolorRGB[atomNameIndex[q], 2], 255);
         aMaterial.SetFloat("_Metallic", .41f);
         aMaterial.SetFloat("_Glossiness", .56f);
         aMaterial.color = currentColor;
